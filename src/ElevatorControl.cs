@@ -24,7 +24,7 @@ public class ElevatorControl : MonoBehaviour {
 		if (speed <= 0.02) {
 			GetComponentInParent<hoMove>().Pause();
 		}
-		if (speed >= 0.04) {
+		if (speed >= 0.04f) {
 			GetComponentInParent<hoMove>().Resume();
 		}
 	}
