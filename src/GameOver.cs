@@ -33,7 +33,8 @@ public class GameOver : MonoBehaviour {
 		if (PlayerPrefs.GetString ("GameOver").Contains ("LevelComplete")) {
 			// Unlocking advances only when the finished level is the highest unlocked one. With
 			// UnlockedLevel 4, finishing level 4 unlocks 5, but replaying level 2 leaves it at 4.
-			if (PlayerPrefs.GetInt ("LevelID") == PlayerPrefs.GetInt ("UnlockedLevel")) {
+			// It stops at 15, the last level button.
+			if (PlayerPrefs.GetInt ("LevelID") == PlayerPrefs.GetInt ("UnlockedLevel") && PlayerPrefs.GetInt ("UnlockedLevel") < 15) {
 				PlayerPrefs.SetInt ("UnlockedLevel", PlayerPrefs.GetInt ("UnlockedLevel") + 1);
 			}
 			audiosource.PlayOneShot (levelCompleteSound);
@@ -71,20 +72,23 @@ public class GameOver : MonoBehaviour {
 		}
 		else if (PlayerPrefs.GetString ("GameOver").Contains ("Crashed")) {
 			// Crash and violations reuse the level-failed panel by swapping the Tag sprite.
-			// GameObject.Find only sees active objects, so Tag, Restart_1 and Next must be active
-			// here.
+			// GameObject.Find only sees active objects, so the panel that holds Tag, Restart_1 and
+			// Next is opened first.
+			gameoverDialog.SetActive (true);
 			GameObject.Find ("Tag").GetComponent<Image>().sprite=Resources.Load<Sprite>("2D/GameOver/Crashed");
 			GameObject.Find ("Restart_1").SetActive (false);
 			GameObject.Find ("Next").SetActive (false);
 			restart2.SetActive (true);
 		}
 		else if (PlayerPrefs.GetString ("GameOver").Contains ("Violation1")) {
+			gameoverDialog.SetActive (true);
 			GameObject.Find ("Tag").GetComponent<Image>().sprite=Resources.Load<Sprite>("2D/GameOver/Violation1");
 			GameObject.Find ("Restart_1").SetActive (false);
 			GameObject.Find ("Next").SetActive (false);
 			restart2.SetActive (true);
 		}
 		 else if (PlayerPrefs.GetString ("GameOver").Contains ("Violation2")) {
+			gameoverDialog.SetActive (true);
 			GameObject.Find ("Tag").GetComponent<Image>().sprite=Resources.Load<Sprite>("2D/GameOver/Violation2");
 			GameObject.Find ("Restart_1").SetActive (false);
 			GameObject.Find ("Next").SetActive (false);

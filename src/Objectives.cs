@@ -104,9 +104,7 @@ public class Objectives : MonoBehaviour {
     {
         if (collider.gameObject.tag == "passenger")
         {
-            // Destroys the first object found with the passenger tag, which need not be the one
-            // touched.
-            Destroy(GameObject.FindGameObjectWithTag("passenger"));
+            Destroy(collider.gameObject);
         }
         // Only untagged hits cost a life; the bound keeps the index valid, so with 3 hearts hearts
         // 0 to 2 go and the counter stops at 3.
@@ -122,7 +120,7 @@ public class Objectives : MonoBehaviour {
     {
         if (collider.gameObject.tag == "passenger")
         {
-            Destroy(GameObject.FindGameObjectWithTag("passenger"));
+            Destroy(collider.gameObject);
         }
         
     }

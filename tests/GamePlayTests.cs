@@ -110,8 +110,9 @@ public class GamePlayTests : GameTest {
 	[Fact]
 	public void EachCrashTakesAHeartUntilTheLevelFails () {
 		Level (1).playBtnContinueOnCliCk ();
-		Hit ("Pick1A");
-		Assert.False (Shown ("Pick1A"));
+		Hit ("Pick1B");
+		Assert.False (Shown ("Pick1B"));
+		Assert.True (Shown ("Pick1A") && Shown ("Heart1"));
 		Hit ("Wall");
 		Hit ("Wall");
 		Assert.False (Shown ("Heart1") || Shown ("Heart2"));

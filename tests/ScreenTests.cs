@@ -105,16 +105,35 @@ public class ScreenTests : GameTest {
 		Result ("LevelComplete", 2, 5);
 		Assert.Equal (5, PlayerPrefs.GetInt ("UnlockedLevel"));
 
-		Result ("LevelComplete", 15, 15);
-		Assert.True (Shown ("LevelCompleteDialog"));
-		Assert.False (Shown ("Next"));
-
 		Result ("Time'sUp", 1, 1);
 		Assert.True (Shown ("TimesUpDialog"));
 		Assert.False (Shown ("LevelCompleteDialog"));
 
 		Result ("GameFail", 1, 1);
 		Assert.True (Shown ("LevelFailedDialog"));
+	}
+
+	[Theory]
+	[InlineData ("Crashed")]
+	[InlineData ("Violation1")]
+	[InlineData ("Violation2")]
+	public void ACrashOrViolationShowsTheFailedPanelWithItsTag (string result) {
+		Result (result, 1, 1);
+		Assert.True (Shown ("LevelFailedDialog") && Shown ("restart2"));
+		Assert.Equal ("2D/GameOver/" + result, Sprite ("Tag"));
+		Assert.False (Shown ("Restart_1") || Shown ("Next"));
+	}
+
+	[Fact]
+	public void FinishingTheLastLevelKeepsTheLevelSelectionWorking () {
+		Result ("LevelComplete", 15, 15);
+		Assert.True (Shown ("LevelCompleteDialog"));
+		Assert.False (Shown ("Next"));
+		Assert.Equal (15, PlayerPrefs.GetInt ("UnlockedLevel"));
+
+		Selection (15);
+		Assert.Equal (15, PlayerPrefs.GetInt ("LevelID"));
+		Assert.Equal ("2D/LevelSelection/15_2", Sprite ("15"));
 	}
 
 	[Fact]
