@@ -132,6 +132,7 @@ public class GamePlayTests : GameTest {
 		Script<TimerPerLevel> ("Timer").time = 1;
 		Wait (1.1f);
 		Assert.Equal ("GameOverScene", PlayerLoop.Scene);
+		Assert.Equal ("Time'sUp", PlayerPrefs.GetString ("GameOver"));
 		Assert.True (Shown ("TimesUpDialog"));
 
 		Level (1).playBtnContinueOnCliCk ();

@@ -5,12 +5,11 @@ using Xunit;
 // The engine's state is static, so the tests run one at a time.
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-public class LevelRulesTests {
+// The rules of the level's own objects, in an empty scene.
+public class LevelRulesTests : GameTest {
 
 	public LevelRulesTests () {
-		PlayerPrefs.DeleteAll ();
-		Time.timeScale = 1;
-		PlayerLoop.SetBuildOrder (("Level", () => { }), ("GameOverScene", () => { }));
+		PlayerLoop.SetBuildOrder (("Level", () => { }));
 		PlayerLoop.Load ("Level");
 	}
 
@@ -30,7 +29,7 @@ public class LevelRulesTests {
 	}
 
 	[Fact]
-	public void TheTimerCountsScaledTimeAndEndsTheLevelAtZero () {
+	public void TheTimerCountsOnlyScaledTime () {
 		TimerPerLevel timer = new GameObject ("Timer").AddComponent<TimerPerLevel> ();
 		timer.time = 1;
 		Time.timeScale = 0;
@@ -40,11 +39,5 @@ public class LevelRulesTests {
 		Time.timeScale = 1;
 		PlayerLoop.Step (0.5f);
 		Assert.Equal (0.5f, timer.time);
-		Assert.Equal ("Level", PlayerLoop.Scene);
-
-		PlayerLoop.Step (0.5f);
-		Assert.Equal (0, timer.time);
-		Assert.Equal ("Time'sUp", PlayerPrefs.GetString ("GameOver"));
-		Assert.Equal ("GameOverScene", PlayerLoop.Scene);
 	}
 }
