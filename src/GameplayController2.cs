@@ -14,6 +14,7 @@ public class GameplayController2 : MonoBehaviour
 	public Image parkingImage; //this thing shows time_out after which pickup point toggles or drop
 
 	public static bool parkingImagebool = false;
+	bool isLevelComplete;
 
 	public float waitTime = 10f;
 	int levelno;
@@ -251,7 +252,9 @@ public class GameplayController2 : MonoBehaviour
 
 	void Update ()
 	{
-		if (myObjectives.isAllObjectivesDone) {
+		// isLevelComplete keeps LevelComplete from being started again on every frame of its delay.
+		if (myObjectives.isAllObjectivesDone && !isLevelComplete) {
+			isLevelComplete = true;
 			Debug.Log ("All objectives done");
 			StartCoroutine (LevelComplete (3.5f));
 		}

@@ -105,6 +105,7 @@ public class GamePlayTests : GameTest {
 		Wait (4);
 		Assert.Equal ("GameOverScene", PlayerLoop.Scene);
 		Assert.Equal ("LevelComplete", PlayerPrefs.GetString ("GameOver"));
+		Assert.Single (output.ToString ().Split ('\n'), line => line.Trim () == "All objectives done");
 	}
 
 	[Fact]
