@@ -77,19 +77,11 @@ public class GameplayController2 : MonoBehaviour
 
 
 		// Found by tag, so only the level enabled above may have an active "objective" object.
-		GameObject objective_transform = GameObject.FindGameObjectWithTag ("objective");
-		Objectives2 objective_level_script = objective_transform.GetComponent<Objectives2> ();
+		Objectives2 objective_level_script = GameObject.FindGameObjectWithTag ("objective").GetComponent<Objectives2> ();
 
 		// parking_spots is 1-based with slot 0 left null. For example, 4 parking points give
 		// length 5 and spots 1..4. At least one point is needed for the activation below.
-		int park_Array_len = (objective_level_script.parking_array.Length) + 1;
-		int pick1_pass_spot_len = objective_level_script.pickPoint1Pass_array.Length;
-		int pick2_pass_spot_len = objective_level_script.pickPoint2Pass_array.Length;
-		int pick3_pass_spot_len = objective_level_script.pickPoint3Pass_array.Length;
-		int drop1_pass_spot_len = objective_level_script.dropPoint1Pass_array.Length;
-		int drop2_pass_spot_len = objective_level_script.dropPoint2Pass_array.Length;
-		int drop3_pass_spot_len = objective_level_script.dropPoint3Pass_array.Length;
-		parking_spots = new GameObject[park_Array_len];
+		parking_spots = new GameObject[objective_level_script.parking_array.Length + 1];
 		for (int i = 1; i < parking_spots.Length; i++) {
 			parking_spots [i] = objective_level_script.parking_array [i - 1];
 			parking_spots [i].SetActive (false);
@@ -97,13 +89,13 @@ public class GameplayController2 : MonoBehaviour
 		current_spot_number = 1;
 		parking_spots [current_spot_number].SetActive (true);
 
-		pickPoint1Pass_spot = new GameObject[pick1_pass_spot_len];
-		pickPoint2Pass_spot = new GameObject[pick2_pass_spot_len];
-		pickPoint3Pass_spot = new GameObject[pick3_pass_spot_len];
+		pickPoint1Pass_spot = new GameObject[objective_level_script.pickPoint1Pass_array.Length];
+		pickPoint2Pass_spot = new GameObject[objective_level_script.pickPoint2Pass_array.Length];
+		pickPoint3Pass_spot = new GameObject[objective_level_script.pickPoint3Pass_array.Length];
 
-		dropPoint1Pass_spot = new GameObject[drop1_pass_spot_len];
-		dropPoint2Pass_spot = new GameObject[drop2_pass_spot_len];
-		dropPoint3Pass_spot = new GameObject[drop3_pass_spot_len];
+		dropPoint1Pass_spot = new GameObject[objective_level_script.dropPoint1Pass_array.Length];
+		dropPoint2Pass_spot = new GameObject[objective_level_script.dropPoint2Pass_array.Length];
+		dropPoint3Pass_spot = new GameObject[objective_level_script.dropPoint3Pass_array.Length];
 
 		// The first pickup group stands idle and kinematic, with pathfinding off, until its stop
 		// is completed. The other groups stay hidden until their turn.
