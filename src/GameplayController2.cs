@@ -262,7 +262,6 @@ public class GameplayController2 : MonoBehaviour
 			GameObject.FindGameObjectWithTag ("Player").GetComponentInParent<Rigidbody>().isKinematic = true;
 
 			if (pickPassanger_counter == 1) {
-				pickPassanger_counter = 1;
 				for (int j = 0; j < pickPoint1Pass_spot.Length; j++) {
 					pickPoint1Pass_spot [j].GetComponent<PathFinding> ().enabled = true;
 					pickPoint1Pass_spot [j].GetComponent<Animation> ().CrossFade ("Move_Walk225");
@@ -271,7 +270,6 @@ public class GameplayController2 : MonoBehaviour
 
 			} 
 			if (pickPassanger_counter == 2) {
-				pickPassanger_counter = 2;
 				for (int j = 0; j < pickPoint2Pass_spot.Length; j++) {
 					pickPoint2Pass_spot [j].GetComponent<PathFinding> ().enabled = true;
 					pickPoint2Pass_spot [j].GetComponent<Animation> ().CrossFade ("Move_Walk225");
@@ -279,7 +277,6 @@ public class GameplayController2 : MonoBehaviour
 				}
 			}
 			if (pickPassanger_counter == 3) {
-				pickPassanger_counter = 3;
 				for (int j = 0; j < pickPoint3Pass_spot.Length; j++) {
 					pickPoint3Pass_spot [j].GetComponent<PathFinding> ().enabled = true;
 					pickPoint3Pass_spot [j].GetComponent<Animation> ().CrossFade ("Move_Walk225");
@@ -308,7 +305,6 @@ public class GameplayController2 : MonoBehaviour
 			GameObject.FindGameObjectWithTag ("Player").GetComponentInParent<Rigidbody>().isKinematic = true;
 
 			if (dropPassanger_counter == 1) {
-				dropPassanger_counter = 1;
 				for (int j = 0; j < dropPoint1Pass_spot.Length; j++) {
 					dropPoint1Pass_spot [j].SetActive (true);
 					// Walker j starts at drop_passanger_instentiate[j], so that array must be at
@@ -321,7 +317,6 @@ public class GameplayController2 : MonoBehaviour
 			}
 
 			if (dropPassanger_counter == 2) {
-				dropPassanger_counter = 2;
 				for (int j = 0; j < dropPoint2Pass_spot.Length; j++) {
 					dropPoint2Pass_spot [j].SetActive (true);
 					dropPoint2Pass_spot [j].transform.position = drop_passanger_instentiate [j].transform.position;
@@ -331,7 +326,6 @@ public class GameplayController2 : MonoBehaviour
 			}
 
 			if (dropPassanger_counter == 3) {
-				dropPassanger_counter = 3;
 				for (int j = 0; j < dropPoint3Pass_spot.Length; j++) {
 					dropPoint3Pass_spot [j].SetActive (true);
 					dropPoint3Pass_spot [j].transform.position = drop_passanger_instentiate [j].transform.position;
