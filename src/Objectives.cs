@@ -83,14 +83,14 @@ public class Objectives : MonoBehaviour {
 
 
     }
-    IEnumerator StopLimo()
+    IEnumerator StopBus()
     {
         // The short delay lets the bus settle before it is frozen; a kinematic body ignores
         // physics.
         yield return new WaitForSeconds(0.3f);
         GameObject.Find("CityBus").GetComponentInParent<Rigidbody>().isKinematic = true;
     }
-    IEnumerator StartLimo()
+    IEnumerator StartBus()
     {
         // After 1.5 s the bus is released and the view returns from the pick-drop camera to the
         // main camera.
@@ -100,15 +100,15 @@ public class Objectives : MonoBehaviour {
         GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>().enabled = true;
     }
 
-    void OnCollisionEnter(Collision collider)
+    void OnCollisionEnter(Collision collision)
     {
-        if (collider.gameObject.tag == "passenger")
+        if (collision.gameObject.tag == "passenger")
         {
-            Destroy(collider.gameObject);
+            Destroy(collision.gameObject);
         }
         // Only untagged hits cost a life; the bound keeps the index valid, so with 3 hearts hearts
         // 0 to 2 go and the counter stops at 3.
-        if (collider.gameObject.tag == "Untagged" && lifeCounter<heartLife.Length)
+        if (collision.gameObject.tag == "Untagged" && lifeCounter<heartLife.Length)
         {
             heartLife[lifeCounter].gameObject.SetActive(false);
             lifeCounter++;
