@@ -27,20 +27,20 @@ public class LevelStatus : MonoBehaviour {
 	}
 	void OnTriggerStay(Collider other)
 	{
-		if (other.GetComponent<Collider> ().tag == "StopFrontCollider") {
+		if (other.tag == "StopFrontCollider") {
 			isFrontColliderTriggered = true;
 		} 
-		if (other.GetComponent<Collider> ().tag == "StopRearCollider") {
+		if (other.tag == "StopRearCollider") {
 			isRearColliderTriggered = true;
 		}
 
 		// Sets a flag only when the current parking point's tag matches and the current step is
 		// "Pick"; nothing here clears it.
-		if (PlayerPrefs.GetInt ("LevelID") == level_no && other.GetComponent<Collider>().tag == myObjectives.parkingPointArray [myObjectives.parkingObjectiveDone].tag
+		if (PlayerPrefs.GetInt ("LevelID") == level_no && other.tag == myObjectives.parkingPointArray [myObjectives.parkingObjectiveDone].tag
 		    && myObjectives.objectiveSeq [myObjectives.objectiveDone].Equals ("Pick")) {
 			isPickPoint = true;
 		}
-		if (PlayerPrefs.GetInt ("LevelID") == level_no && other.GetComponent<Collider>().tag == myObjectives.parkingPointArray [myObjectives.parkingObjectiveDone].tag
+		if (PlayerPrefs.GetInt ("LevelID") == level_no && other.tag == myObjectives.parkingPointArray [myObjectives.parkingObjectiveDone].tag
 		    && myObjectives.objectiveSeq [myObjectives.objectiveDone].Equals ("Drop")) {
 			isDropPoint = true;
 		}
@@ -52,10 +52,10 @@ public class LevelStatus : MonoBehaviour {
 	/// </summary>
 	void OnTriggerExit(Collider other)
 	{
-		if (other.GetComponent<Collider> ().tag == "StopFrontCollider") {
+		if (other.tag == "StopFrontCollider") {
 			isFrontColliderTriggered = false;
 		} 
-		if (other.GetComponent<Collider> ().tag == "StopRearCollider") {
+		if (other.tag == "StopRearCollider") {
 			isRearColliderTriggered = false;
 		}
 	}

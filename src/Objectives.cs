@@ -28,56 +28,56 @@ public class Objectives : MonoBehaviour {
 		Bus.gameObject.transform.eulerAngles = BusPosition [levelno - 1].transform.eulerAngles;
 		// Only IDs 1 to 15 set a text; any other ID leaves the text as it was.
 		if (PlayerPrefs.GetInt ("LevelID") == 1) {
-			objectiveText.GetComponent<Text>().text="Pick 3 passangers and drop safely to their stop.";
+			objectiveText.text="Pick 3 passangers and drop safely to their stop.";
 		}
 		if (PlayerPrefs.GetInt ("LevelID") == 2) {
-			objectiveText.GetComponent<Text>().text="Carry 2 passangers and drop to next station safely.";
+			objectiveText.text="Carry 2 passangers and drop to next station safely.";
 		}
 		if (PlayerPrefs.GetInt ("LevelID") == 3) {
-			objectiveText.GetComponent<Text>().text="Take 3 passangers and drop them to their house.";
+			objectiveText.text="Take 3 passangers and drop them to their house.";
 		}
 		if (PlayerPrefs.GetInt ("LevelID") == 4) {
-			objectiveText.GetComponent<Text>().text="Take 3 passangers and take them to the hospital.";
+			objectiveText.text="Take 3 passangers and take them to the hospital.";
 		}
 		if (PlayerPrefs.GetInt ("LevelID") == 5) {
-			objectiveText.GetComponent<Text>().text="Pick 3 passangers from different location and drop at business point.";
+			objectiveText.text="Pick 3 passangers from different location and drop at business point.";
 		}
 		if (PlayerPrefs.GetInt ("LevelID") == 6) {
-			objectiveText.GetComponent<Text>().text="Carry 5 passangers and drop 2 of them at meeting point.";
+			objectiveText.text="Carry 5 passangers and drop 2 of them at meeting point.";
 		}
 		if (PlayerPrefs.GetInt ("LevelID") == 7) {
-			objectiveText.GetComponent<Text>().text="Pick 3 passangers and drop 3 of them at meeting point.";
+			objectiveText.text="Pick 3 passangers and drop 3 of them at meeting point.";
 		}
 		if (PlayerPrefs.GetInt ("LevelID") == 8) {
-			objectiveText.GetComponent<Text>().text="Take 4 Business persons and drop them to meeting point.";
+			objectiveText.text="Take 4 Business persons and drop them to meeting point.";
 		}
         if (PlayerPrefs.GetInt("LevelID") == 9)
         {
-            objectiveText.GetComponent<Text>().text = "Pick 6 persons and drop 5 of them at office point.";
+            objectiveText.text = "Pick 6 persons and drop 5 of them at office point.";
         }
         if (PlayerPrefs.GetInt("LevelID") == 10)
         {
-            objectiveText.GetComponent<Text>().text = "Pick 7 passangers and drop them to their apartment.";
+            objectiveText.text = "Pick 7 passangers and drop them to their apartment.";
         }
         if (PlayerPrefs.GetInt("LevelID") == 11)
         {
-            objectiveText.GetComponent<Text>().text = "Pick 5 passangers and drop to their apartment.";
+            objectiveText.text = "Pick 5 passangers and drop to their apartment.";
         }
         if (PlayerPrefs.GetInt("LevelID") == 12)
         {
-            objectiveText.GetComponent<Text>().text = "Pick 6 passangers and drop to their apartment.";
+            objectiveText.text = "Pick 6 passangers and drop to their apartment.";
         }
         if (PlayerPrefs.GetInt("LevelID") == 13)
         {
-            objectiveText.GetComponent<Text>().text = "Pick 6 passangers and drop to their apartment.";
+            objectiveText.text = "Pick 6 passangers and drop to their apartment.";
         }
         if (PlayerPrefs.GetInt("LevelID") == 14)
         {
-            objectiveText.GetComponent<Text>().text = "Pick 8 passangers and drop to their apartment.";
+            objectiveText.text = "Pick 8 passangers and drop to their apartment.";
         }
         if (PlayerPrefs.GetInt("LevelID") == 15)
         {
-            objectiveText.GetComponent<Text>().text = "Pick 5 passangers and drop them to their house.";
+            objectiveText.text = "Pick 5 passangers and drop them to their house.";
         }
 
 
